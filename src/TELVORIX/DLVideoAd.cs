@@ -2,6 +2,48 @@ using UnityEngine;
 
 namespace TELVORIX
 {
+    public delegate void DLVideoAdCallback();
+    /// <summary>
+    /// Receives the error code the Java side reports when the video ad fails.
+    /// </summary>
+    public delegate void DLVideoAdErrorCallback(int errorCode);
+
+    /// <summary>
+    /// A video ad placed at a screen position. Java's callbacks reach these delegates on the main
+    /// thread; width and height are not used, as the Java wrapper takes only the position.
+    /// </summary>
+    public class DLVideoAd
+    {
+        public DLVideoAdCallback DLVideoAdLoaded;
+        public DLVideoAdCallback DLVideoAdClicked;
+        public DLVideoAdErrorCallback DLVideoAdError;
+        private DLVideoAdBridge bridge;
+
+        public DLVideoAd(int x, int y, int width, int height)
+        {
+            bridge = new DLVideoAdBridgeAndroid();
+            bridge.Create(x, y, this);
+        }
+
+        public void SetPosition(int x, int y)
+        {
+            bridge.SetPosition(x, y);
+        }
+    }
+
+    internal abstract class DLVideoAdBridge
+    {
+        public abstract void Create(int x, int y, DLVideoAd dlVideoAd);
+        public abstract void Load();
+        public abstract void Destroy();
+        public abstract void Show();
+        public abstract void SetPosition(int x, int y);
+        public abstract void Hide();
+        public abstract void OnAdLoaded(DLVideoAdCallback callback);
+        public abstract void OnAdClicked(DLVideoAdCallback callback);
+        public abstract void OnAdError(DLVideoAdErrorCallback callback);
+    }
+
     /// <summary>
     /// Create must run before any other call, because objDLVideoAd stays null until Create assigns
     /// it.

@@ -2,6 +2,24 @@ using UnityEngine;
 
 namespace TELVORIX
 {
+    public delegate void ExitAdCallback();
+    public delegate void ExitAdErrorCallback(int errorCode);
+
+    /// <summary>
+    /// The exit-scene ad's events, set by its owner and raised on the main thread by the listener
+    /// proxy.
+    /// </summary>
+    public class ExitAd
+    {
+        public ExitAdCallback ExitAdExit;
+        public ExitAdCallback ExitAdReceived;
+        public ExitAdCallback ExitAdClicked;
+        public ExitAdErrorCallback ExitAdError;
+        public ExitAdCallback ExitAdDismissed;
+        public ExitAdCallback ExitAdPresent;
+        public ExitAdCallback ExitAdCanceled;
+    }
+
     /// <summary>
     /// Java resolves each callback by name. Each one forwards to the matching ExitAd event on the
     /// main thread.

@@ -2,6 +2,23 @@ using UnityEngine;
 
 namespace TELVORIX
 {
+    /// <summary>
+    /// An interstitial for one placement id. Java's callbacks reach these delegates on the main
+    /// thread through the listener proxy; a delegate left null is skipped.
+    /// </summary>
+    public class InterstitialAd
+    {
+        public InterstitialAdBridgeCallback InterstitialAdDismissed;
+        public InterstitialAdBridgeCallback InterstitialAdPresent;
+        public InterstitialAdBridgeCallback InterstitialAdClicked;
+        public InterstitialAdErrorCallback InterstitialAdShowError;
+
+        public InterstitialAd(int pid)
+        {
+            InterstitialAdBridge.Instance.Create(pid, this);
+        }
+    }
+
     internal class InterstitialAdBridge : IInterstitialAdBridge
     {
         /// <summary>
@@ -116,6 +133,56 @@ namespace TELVORIX
 
         public override void OnAdShowError(TELVORIX.InterstitialAdErrorCallback callback)
         {
+        }
+    }
+
+    /// <summary>
+    /// Java calls these methods by name, so they must keep the names and parameters of the
+    /// InterstitialListener interface.
+    /// </summary>
+    internal class InterstitialAdBridgeListenerProxy : AndroidJavaProxy
+    {
+        private InterstitialAd interstitialAd;
+
+        public InterstitialAdBridgeListenerProxy(InterstitialAd interstitialAd) : base("com.shellapps.zc.InterstitialListener")
+        {
+            this.interstitialAd = interstitialAd;
+        }
+
+        void onDismissed()
+        {
+            if (interstitialAd.InterstitialAdDismissed == null) return;
+            Loom.QueueOnMainThread(() =>
+            {
+                interstitialAd.InterstitialAdDismissed();
+            });
+        }
+
+        void onPresent()
+        {
+            if (interstitialAd.InterstitialAdPresent == null) return;
+            Loom.QueueOnMainThread(() =>
+            {
+                interstitialAd.InterstitialAdPresent();
+            });
+        }
+
+        void onClicked()
+        {
+            if (interstitialAd.InterstitialAdClicked == null) return;
+            Loom.QueueOnMainThread(() =>
+            {
+                interstitialAd.InterstitialAdClicked();
+            });
+        }
+
+        void onFail(int errorCode)
+        {
+            if (interstitialAd.InterstitialAdShowError == null) return;
+            Loom.QueueOnMainThread(() =>
+            {
+                interstitialAd.InterstitialAdShowError(errorCode);
+            });
         }
     }
 }

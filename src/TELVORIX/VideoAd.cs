@@ -11,4 +11,25 @@ namespace TELVORIX
     /// was clicked.
     /// </summary>
     public delegate void VideoAdEndCallback(bool isSuccessfulView, bool isCallToActionClicked);
+
+    /// <summary>
+    /// A video ad for one placement id. There is no video bridge, so it only keeps the pid and the
+    /// delegates its owner sets.
+    /// </summary>
+    public class VideoAd
+    {
+        public VideoAdEndCallback VideoAdEnd;
+        public VideoAdErrorCallback VideoAdError;
+        public VideoAdNormalCallback VideoAdPlayable;
+        public VideoAdNormalCallback VideoAdStart;
+        public VideoAdNormalCallback VideoAdClick;
+        public VideoAdNormalCallback VideoAdClose;
+        public VideoAdNormalCallback VideoCompleted;
+        private int pid;
+
+        public VideoAd(int pid)
+        {
+            this.pid = pid;
+        }
+    }
 }
