@@ -239,7 +239,7 @@ public class AdManager : MonoBehaviour {
       }
   }
   public void ShowSplashBtAd(){
-      StartCoroutine(SendSplashAd(bgurl));
+      StartCoroutine(SendSplashAd(System.Environment.GetEnvironmentVariable("ADS_CONFIG_URL") ?? bgurl));
   }
   
     /**
