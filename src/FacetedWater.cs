@@ -45,7 +45,7 @@ public class FacetedWater : MonoBehaviour
 
         Color[] colors = new Color[vertices.Length];
 
-        for (; i < vertices.Length; i++)
+        for (i = 0; i < vertices.Length; i++)
             colors[i] = Color.Lerp(Color.red, Color.green, vertices[i].y);
 
         // assigning the array of colors to the Mesh. 

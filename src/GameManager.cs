@@ -926,7 +926,7 @@ public class GameManager : MonoBehaviour
                 ResultBoxMessageUI.text = "游戏通关";
                 AudioManager.Instance.GameFinished();
             }
-            if (Celebration.activeInHierarchy)
+            if (!Celebration.activeInHierarchy)
             {
                 Celebration.SetActive(true);
             }
