@@ -13,14 +13,14 @@ public static class Host
     private static Vector2 finger;
 
     /// <summary>
-    /// Loads the scene and runs its first frame.
+    /// Loads the scene; its first frame runs with the first command that runs frames, so a seed
+    /// typed first lays out the whole run.
     /// </summary>
     public static void Begin()
     {
         fingerDown = false;
         Input.touches = new Touch[0];
         GameScene.Load();
-        PlayerLoop.RunFrame();
     }
 
     public static void Run(string line)

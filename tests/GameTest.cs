@@ -19,32 +19,53 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
     protected const string Settings = "0,0,0,0,887000001,945000001,945000002,945000003,30,1,30";
-    private static string answer = Settings;
-    private static int status = 200;
     private readonly StringWriter output = new StringWriter();
     private readonly TextWriter console = Console.Out;
 
+    /// <summary>
+    /// The ad-settings server on this machine: it answers every request with answer and status.
+    /// </summary>
+    private static class SettingsServer
+    {
+        internal static string answer = Settings;
+        internal static int status = 200;
+        internal static readonly string url = Start();
+
+        private static string Start()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var server = new HttpListener();
+            server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            server.Start();
+            new Thread(() =>
+            {
+                while (true)
+                {
+                    HttpListenerContext context = server.GetContext();
+                    byte[] body = Encoding.UTF8.GetBytes(answer);
+                    context.Response.StatusCode = status;
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                }
+            }) { IsBackground = true }.Start();
+            return "http://127.0.0.1:" + port + "/config/ads.php";
+        }
+    }
+
     static GameTest()
     {
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        var server = new HttpListener();
-        server.Prefixes.Add("http://127.0.0.1:" + port + "/");
-        server.Start();
-        new Thread(() =>
+        Environment.SetEnvironmentVariable("ADS_CONFIG_URL", SettingsServer.url);
+        // The settings are asked for at the first start only: that start is played here, so that
+        // every test starts with its answer in and asks again as it needs.
+        Host.Begin();
+        for (int i = 0; i < 250 && !AdManager.isOpenAd; i++)
         {
-            while (true)
-            {
-                HttpListenerContext context = server.GetContext();
-                byte[] body = Encoding.UTF8.GetBytes(answer);
-                context.Response.StatusCode = status;
-                context.Response.OutputStream.Write(body, 0, body.Length);
-                context.Response.Close();
-            }
-        }) { IsBackground = true }.Start();
-        Environment.SetEnvironmentVariable("ADS_CONFIG_URL", "http://127.0.0.1:" + port + "/config/ads.php");
+            Thread.Sleep(20);
+            PlayerLoop.RunFrame();
+        }
     }
 
     protected GameTest()
@@ -52,8 +73,8 @@ public abstract class GameTest : IDisposable
         SceneManager.LoadScene(() => { });
         Console.SetOut(output);
         PlayerPrefs.DeleteAll();
-        answer = Settings;
-        status = 200;
+        SettingsServer.answer = Settings;
+        SettingsServer.status = 200;
         AdManager.isOpenAd = false;
         AdManager.splashId = AdManager.bannerId = AdManager.videoId = AdManager.fullVideoId = "";
     }
@@ -72,6 +93,7 @@ public abstract class GameTest : IDisposable
     {
         UnityEngine.Random.InitState(seed);
         Host.Begin();
+        PlayerLoop.RunFrame();
     }
 
     protected static void Play(params string[] commands)
@@ -94,8 +116,8 @@ public abstract class GameTest : IDisposable
     /// </summary>
     protected void LoadAdSettings(string settings, int httpStatus = 200)
     {
-        answer = settings;
-        status = httpStatus;
+        SettingsServer.answer = settings;
+        SettingsServer.status = httpStatus;
         int start = output.GetStringBuilder().Length;
         AdManager.manager.ShowSplashBtAd();
         for (int i = 0; i < 250 && !output.ToString().Substring(start).Contains(httpStatus == 200 ? settings : httpStatus.ToString()); i++)
