@@ -104,7 +104,7 @@ namespace UnityEngine
         private static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
         private static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
 
-        public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore = true)
+        public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore)
         {
             if (ignore)
             {

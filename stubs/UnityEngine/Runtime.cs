@@ -59,7 +59,7 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; set; } = 1080;
+        public static int width => 1080;
     }
 
     /// <summary>
