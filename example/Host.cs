@@ -52,10 +52,11 @@ public static class Host
                     break;
                 case "drag":
                     Vector2 from = finger;
+                    var to = new Vector2(float.Parse(words[1]), float.Parse(words[2]));
                     int steps = words.Length > 3 ? int.Parse(words[3]) : 1;
                     for (int i = 1; i <= steps; i++)
                     {
-                        finger = new Vector2(from.x + (float.Parse(words[1]) - from.x) * i / steps, from.y + (float.Parse(words[2]) - from.y) * i / steps);
+                        finger = new Vector2(from.x + (to.x - from.x) * i / steps, from.y + (to.y - from.y) * i / steps);
                         Frame(TouchPhase.Moved);
                     }
                     break;

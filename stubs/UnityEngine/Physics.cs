@@ -163,15 +163,15 @@ namespace UnityEngine
         /// </summary>
         internal static void Step()
         {
-            List<Collider> colliders = Live();
-            foreach (Collider collider in colliders)
+            foreach (GameObject o in PlayerLoop.objects)
             {
-                Rigidbody body = collider.GetComponent<Rigidbody>();
-                if (body != null && !body.isKinematic)
+                Rigidbody body = o.GetComponent<Rigidbody>();
+                if (body != null && !body.isKinematic && o.activeInHierarchy)
                 {
                     body.Move();
                 }
             }
+            List<Collider> colliders = Live();
             var now = new HashSet<(Collider, Collider)>();
             var entering = new List<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
