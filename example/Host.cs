@@ -39,7 +39,7 @@ public static class Host
                     UnityEngine.Random.InitState(int.Parse(words[1]));
                     break;
                 case "frames":
-                    Input.touches = fingerDown ? new[] { new Touch { phase = TouchPhase.Stationary, position = finger } } : new Touch[0];
+                    Input.touches = Held;
                     for (int i = int.Parse(words[1]); i > 0; i--)
                     {
                         PlayerLoop.RunFrame();
@@ -66,7 +66,9 @@ public static class Host
                     Input.touches = new Touch[0];
                     break;
                 case "click":
-                    Click(words[1]);
+                    string button = words[1];
+                    Input.touches = Held;
+                    PlayerLoop.RunFrame(() => Click(button));
                     break;
                 case "screen":
                     Screen();
@@ -82,6 +84,8 @@ public static class Host
         }
     }
 
+    private static Touch[] Held => fingerDown ? new[] { new Touch { phase = TouchPhase.Stationary, position = finger } } : new Touch[0];
+
     private static void Frame(TouchPhase phase)
     {
         Input.touches = new[] { new Touch { phase = phase, position = finger } };
@@ -89,7 +93,7 @@ public static class Host
     }
 
     /// <summary>
-    /// Presses a button as the scene wires it.
+    /// Presses a button as the scene wires it; the host runs it inside a frame.
     /// </summary>
     private static void Click(string button)
     {

@@ -174,9 +174,17 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void ReplayAfterAFinishSavesTheNextLevelWithAnotherPalette()
+    public void ReplayStartsAFreshRunAndAfterAFinishSavesTheNextLevelWithAnotherPalette()
     {
-        Begin();
+        // Lost before the first power-up: the replay lays it out again where the old one stands.
+        Host.Begin();
+        Play("seed 3", "frames 1", "touch 540 400", "frames 400", "lift");
+        Assert.NotEmpty(Near<PowerUpManager>(new Vector3(0, 0, 20), 1));
+        Play("click replay", "frames 3");
+        string fresh = Screen();
+        Assert.Contains("balls: 3", fresh);
+        Assert.DoesNotContain("Combo", fresh);
+        Assert.DoesNotContain("+", fresh);
         Play("touch 540 400");
         SafeFrames(3000, () => gm.ResutltUI.GetComponent<Animator>().GetBool("Present"));
         Play("click replay", "frames 2");
