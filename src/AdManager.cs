@@ -197,8 +197,9 @@ public class AdManager : MonoBehaviour {
         Debug.Log(getData.error);
     }else{
         Debug.Log(getData.text);
-        // Fields 0 to 3 are not read.
+        // Fields 0 to 3 are not read. An answer with fewer than eleven fields changes nothing.
         string[] id = getData.text.Split(',');
+        if (id.Length < 11) yield break;
         splashId=id[4];
         bannerId=id[5];
         videoId=id[6];
@@ -389,11 +390,12 @@ public class AdManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Shows the full-screen ad as soon as it loads and again when its video is cached, so one load
-    /// can call ShowFullScreenVideoAd twice.
+    /// Shows the full-screen ad once a load: as soon as it loads, or when its video is cached if it
+    /// was not shown yet.
     /// </summary>
     private sealed class FullScreenVideoAdListener : IFullScreenVideoAdListener {
         private AdManager csj;
+        private bool shown;
 
         public FullScreenVideoAdListener(AdManager csj) {
             this.csj = csj;
@@ -420,11 +422,12 @@ public class AdManager : MonoBehaviour {
             ad.SetFullScreenVideoAdInteractionListener(new FullScreenAdInteractionListener(csj));
             ad.SetDownloadListener(new AppDownloadListener(csj));
 
-            // Stored so the cached callback can mark it downloaded and show it.
+            // Stored so the cached callback can mark it downloaded.
             csj.fullScreenVideoAd = ad;
 
 
             csj.fullScreenVideoAd.ShowFullScreenVideoAd();
+            shown = true;
         }
 
         /**
@@ -443,10 +446,13 @@ public class AdManager : MonoBehaviour {
              */
         public void OnFullScreenVideoCached() {
             Debug.Log("OnFullScreenVideoCached");
-            // The cached callback can fire more than once, and each time it shows the ad again.
+            // The cached callback can fire more than once; it shows the ad only if this load has not.
             if (csj.fullScreenVideoAd != null) {
                 csj.fullScreenVideoAd.IsDownloaded = true;
-                csj.fullScreenVideoAd.ShowFullScreenVideoAd();
+                if (!shown) {
+                    shown = true;
+                    csj.fullScreenVideoAd.ShowFullScreenVideoAd();
+                }
             }
         }
     }
@@ -505,11 +511,12 @@ public class AdManager : MonoBehaviour {
        
   
     /// <summary>
-    /// As with full-screen, the rewarded ad is shown on load and again on every cache callback, and
-    /// the listeners are attached again each time.
+    /// As with full-screen, the rewarded ad is shown once a load: on load, or on a cache callback
+    /// if it was not shown yet.
     /// </summary>
     private sealed class RewardVideoAdListener : IRewardVideoAdListener {
         private AdManager csj;
+        private bool shown;
 
         public RewardVideoAdListener(AdManager csj) {
             this.csj = csj;
@@ -540,6 +547,7 @@ public class AdManager : MonoBehaviour {
             csj.rewardAd = ad;
 
             csj.rewardAd.ShowRewardVideoAd();
+            shown = true;
         }
 
         /**
@@ -556,7 +564,8 @@ public class AdManager : MonoBehaviour {
          * Can be called back repeatedly
          */
         public void OnRewardVideoCached() {
-            if (csj.rewardAd != null) {
+            if (csj.rewardAd != null && !shown) {
+                shown = true;
                 csj.rewardAd.SetRewardAdInteractionListener(new RewardAdInteractionListener(csj));
 
                 csj.rewardAd.SetDownloadListener(new AppDownloadListener(csj));
@@ -651,8 +660,11 @@ public class AdManager : MonoBehaviour {
             if (enumerator.MoveNext()) {
                 switch (type) {
                     case 1:
-                        // The banner must be stored before ShowExpressBannerAd, because that
-                        // method reloads when the field is null.
+                        // The banner shown before is destroyed first. The new one must be stored
+                        // before ShowExpressBannerAd, because that method reloads when the field is null.
+                        if (csj.mExpressBannerAd != null) {
+                            NativeAdManager.Instance().DestoryExpressAd(csj.mExpressBannerAd.handle);
+                        }
                         csj.mExpressBannerAd = enumerator.Current;
                         csj.ShowExpressBannerAd();
                         break;

@@ -268,8 +268,11 @@ public class JobTests : GameTest
         int banners = Output.Split("code id 222").Length;
         Play("frames 1400");
         Assert.Equal(banners, Output.Split("code id 222").Length);
+        int reloaded = Output.Length;
         Play("frames 400");
         Assert.InRange(Output.Split("code id 222").Length - banners, 3, 5);
+        // Each new banner destroys the one shown before it.
+        Assert.Equal(Output.Split("code id 222").Length - banners, Output.Substring(reloaded).Split("destroy express ad").Length - 1);
     }
 
     [Fact]

@@ -33,9 +33,9 @@ namespace TELVORIX
 
         static IInterstitialAdBridge createInstance()
         {
-            // Every platform except OSXEditor gets the Android bridge. Only OSXEditor gets this
-            // class, whose methods do nothing.
-            if(Application.platform != RuntimePlatform.OSXEditor)
+            // Only Android gets the Android bridge. Every other platform gets this class, whose
+            // methods do nothing.
+            if(Application.platform == RuntimePlatform.Android)
             {
                 return new InterstitialAdBridgeAndroid();
             }
@@ -112,11 +112,15 @@ namespace TELVORIX
 
         public override void Destroy()
         {
-            // This runs on the calling thread, not the UI thread. It does nothing if the
-            // interstitial was never created.
-            if (objInterstitialAd != null) {
-                objInterstitialAd.Call ("destroy");
-          }
+            // This runs on the UI thread after Create's runnable, so an interstitial still being
+            // created is destroyed too. It does nothing if Create never ran.
+            currentActivity?.Call ("runOnUiThread", new AndroidJavaRunnable(()=> 
+            {
+                if (objInterstitialAd != null) {
+                    objInterstitialAd.Call ("destroy");
+                    objInterstitialAd = null;
+                }
+            }));
         }
 
         public override void OnAdDismissed(TELVORIX.InterstitialAdBridgeCallback callback)
