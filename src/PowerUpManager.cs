@@ -47,7 +47,6 @@ public class PowerUpManager : MonoBehaviour {
 			}
 			GameObject comboText = Instantiate (BallCountChangeText);
 			comboText.transform.position = this.transform.position;
-			comboText.transform.Find ("Font");
 			comboText.transform.Find ("Font").GetComponent<TextMesh> ().text = "+" + childSpheres.Length;
 			comboText.transform.Find ("FontBG").GetComponent<TextMesh> ().text = "+" + childSpheres.Length;
 			// More than 3 balls gets the bigger 1.75x popup, otherwise 1.5x.

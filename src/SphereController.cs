@@ -106,7 +106,6 @@ public class SphereController : MonoBehaviour
 						colliders[i].gameObject.GetComponent<Rigidbody>().AddExplosionForce(explosionPower, transform.position, blastRadius * (1 - distance), upwardExplosionPower, ForceMode.Force);
 						GameObject go = Instantiate(BallCountChangeText);
 						go.transform.position = colliders[i].transform.position + (Vector3.right * Random.Range(-1.5f, 1.5f) + (Vector3.forward * Random.Range(-1f, 1f)));
-						var tescht = go.transform.Find("Font");
 						go.transform.Find("Font").localScale *= 0.75f;
 						go.transform.Find("FontBG").localScale *= 0.75f;
 						go.transform.Find("Font").GetComponent<TextMesh>().text = "+" + gm.CurrentLevelText.text;
@@ -127,7 +126,6 @@ public class SphereController : MonoBehaviour
 				GetComponent<SphereCollider>().enabled = false;
 				GameObject go = Instantiate(BallCountChangeText);
 				go.transform.position = transform.position;
-				go.transform.Find("Font");
 				go.transform.Find("Font").GetComponent<TextMesh>().text = "-1";
 				go.transform.Find("FontBG").GetComponent<TextMesh>().text = "-1";
 				go.transform.Find("Font").GetComponent<TextMesh>().color = new Color(gm.red_o[gm.ColorIndex] / 255f, gm.green_o[gm.ColorIndex] / 255f, gm.blue_o[gm.ColorIndex] / 255f);
@@ -194,7 +192,6 @@ public class SphereController : MonoBehaviour
 		yield return new WaitForSeconds(Random.Range(0, 0.3f));
 		GameObject go = Instantiate(BallCountChangeText);
 		go.transform.position = transform.position;
-		go.transform.Find("Font");
 		go.transform.Find("Font").GetComponent<TextMesh>().text = "+" + gm.CurrentLevelText.text;
 		go.transform.Find("FontBG").GetComponent<TextMesh>().text = "+" + gm.CurrentLevelText.text;
 		go.transform.Find("Font").GetComponent<TextMesh>().color = new Color(gm.red_p[gm.ColorIndex] / 255f, gm.green_p[gm.ColorIndex] / 255f, gm.blue_p[gm.ColorIndex] / 255f);
@@ -211,7 +208,6 @@ public class SphereController : MonoBehaviour
 		{
 			GameObject go = Instantiate(BallCountChangeText);
 			go.transform.position = transform.position;
-			go.transform.Find("Font");
 			go.transform.Find("Font").GetComponent<TextMesh>().text = "-1";
 			go.transform.Find("FontBG").GetComponent<TextMesh>().text = "-1";
 			go.transform.Find("Font").GetComponent<TextMesh>().color = new Color(gm.red_o[gm.ColorIndex] / 255f, gm.green_o[gm.ColorIndex] / 255f, gm.blue_o[gm.ColorIndex] / 255f);
