@@ -1037,10 +1037,10 @@ public class GameManager : MonoBehaviour
         }
 
         avaialableChoicity = VariableObstacleSet.Length - 1;
-        int chosedBallIndex = Random.Range(0, avaialableChoicity);
-        GameObject newObstacleObj = Instantiate(ObstacleSets[chosedBallIndex]);
+        int chosenObstacleIndex = Random.Range(0, avaialableChoicity);
+        GameObject newObstacleObj = Instantiate(ObstacleSets[chosenObstacleIndex]);
         // Sets 0 and 3 may be placed anywhere across the track, while the others stay within ±1.8.
-        if (chosedBallIndex == 0 || chosedBallIndex == 3)
+        if (chosenObstacleIndex == 0 || chosenObstacleIndex == 3)
         {
             newObstacleObj.transform.position = new Vector3(Random.Range(-3.5f, 3.5f), newObstacleObj.transform.position.y, LastSpanPoint);
         }
@@ -1071,8 +1071,8 @@ public class GameManager : MonoBehaviour
 
         // Random.Range with an int upper bound excludes that bound, so below level 50 only index 0
         // is chosen.
-        int chosedBallIndex = Random.Range(0, avaialableChoicity);
-        GameObject newObstacleObj = Instantiate(AdvancedObst[chosedBallIndex]);
+        int chosenObstacleIndex = Random.Range(0, avaialableChoicity);
+        GameObject newObstacleObj = Instantiate(AdvancedObst[chosenObstacleIndex]);
         // The obstacle is centred half its spacing ahead, and LastSpanPoint then advances by twice
         // that spacing, so neighbours keep clear of it.
         newObstacleObj.transform.position = new Vector3(Random.Range(-3.9f, 3.9f), newObstacleObj.transform.position.y, LastSpanPoint + newObstacleObj.GetComponent<ObstacleSpawnDistanceCalculation>().minimumDistanceApart);
@@ -1106,8 +1106,8 @@ public class GameManager : MonoBehaviour
         }
 
         avaialableChoicity = VariableObstacleSet.Length - 1;
-        int chosedBallIndex = Random.Range(0, avaialableChoicity);
-        GameObject newObstacleObj = Instantiate(VariableObstacleSet[chosedBallIndex]);
+        int chosenObstacleIndex = Random.Range(0, avaialableChoicity);
+        GameObject newObstacleObj = Instantiate(VariableObstacleSet[chosenObstacleIndex]);
         newObstacleObj.transform.position = new Vector3(Random.Range(-3.9f, 3.9f), newObstacleObj.transform.position.y, LastSpanPoint);
         AllObstacleSets.Add(newObstacleObj);
         LastSpanPoint += spawnBfferDistance + Random.Range(0f, 1f);
@@ -1143,8 +1143,8 @@ public class GameManager : MonoBehaviour
         // spinner array must have at least that many entries.
         avaialableChoicity = VariableObstacleSet.Length - 1;
         LastSpanPoint += 2;
-        int chosedBallIndex = Random.Range(0, avaialableChoicity);
-        GameObject newObstacleObj = Instantiate(SpinableObstacles[chosedBallIndex]);
+        int chosenObstacleIndex = Random.Range(0, avaialableChoicity);
+        GameObject newObstacleObj = Instantiate(SpinableObstacles[chosenObstacleIndex]);
         newObstacleObj.transform.position = new Vector3(Random.Range(-2.2f, 2.2f), newObstacleObj.transform.position.y, LastSpanPoint);
         AllObstacleSets.Add(newObstacleObj);
         LastSpanPoint += spawnBfferDistance + Random.Range(0f, 1f) + 2f;
